@@ -18,7 +18,7 @@ namespace elnono
             {
                 if (String.IsNullOrEmpty(_apiDomain))
                 {
-                    var uri = new Uri("https://live.elnono.com/api_oauth/token.php?client_id={0}&client_secret={1}&scope={2}");
+                    var uri = new Uri(ApiUrl + "token.php?client_id={0}&client_secret={1}&scope={2}");
                     _apiDomain = uri.Host;
                 }
                 return _apiDomain;
@@ -67,13 +67,13 @@ namespace elnono
             var list = new Dictionary<string, string>();
             if (AccessTokenJson != null && !String.IsNullOrEmpty(AccessTokenJson.access_token))
             {
-                string json = Utils.GenerateHttpWebRequestResponse(String.Format("https://live.elnono.com/api_oauth/getchannels.php?oauth_token={0}", AccessTokenJson.access_token), "", "POST");
+                string json = Utils.GenerateHttpWebRequestResponse(String.Format(ApiUrl + "getchannels.php?oauth_token={0}", AccessTokenJson.access_token), "", "POST");
                 if (!String.IsNullOrEmpty(json))
                 {
                     var result = Utils.FromJson<ChannelsJson>(json);
                     if (!result.success && GetNewToken(result))
                     {
-                        json = Utils.GenerateHttpWebRequestResponse(String.Format("https://live.elnono.com/api_oauth/getchannels.php?oauth_token={0}", AccessTokenJson.access_token), "", "POST");
+                        json = Utils.GenerateHttpWebRequestResponse(String.Format(ApiUrl + "getchannels.php?oauth_token={0}", AccessTokenJson.access_token), "", "POST");
                         if (!string.IsNullOrEmpty(json))
                         {
                             result = Utils.FromJson<ChannelsJson>(json);
@@ -110,7 +110,7 @@ namespace elnono
             };
             if (!String.IsNullOrEmpty(AccessTokenJson.refresh_token))
             {
-                string json = Utils.GenerateHttpWebRequestResponse(String.Format("https://live.elnono.com/api_oauth/token.php?client_id={0}&client_secret={1}&scope={2}&{3}", ClientId, ClientSecret, "channel_read", "refresh_token=" + AccessTokenJson.refresh_token), "", "GET");
+                string json = Utils.GenerateHttpWebRequestResponse(String.Format(ApiUrl + "token.php?client_id={0}&client_secret={1}&scope={2}&{3}", ClientId, ClientSecret, "channel_read", "refresh_token=" + AccessTokenJson.refresh_token), "", "GET");
                 if (!String.IsNullOrEmpty(json))
                 {
                     result = Utils.FromJson<AccessTokenJson>(json);
@@ -129,14 +129,14 @@ namespace elnono
             var result = new UserSettingsJson();
             if (AccessTokenJson != null && !String.IsNullOrEmpty(AccessTokenJson.access_token))
             {
-                string json = Utils.GenerateHttpWebRequestResponse(String.Format("https://live.elnono.com/api_oauth/usersettings.php?oauth_token={0}", AccessTokenJson.access_token), "", "POST");
+                string json = Utils.GenerateHttpWebRequestResponse(String.Format(ApiUrl + "usersettings.php?oauth_token={0}", AccessTokenJson.access_token), "", "POST");
                 if (!String.IsNullOrEmpty(json))
                 {
                     result = Utils.FromJson<UserSettingsJson>(json);
                 }
                 if (!result.success && GetNewToken(result))
                 {
-                    json = Utils.GenerateHttpWebRequestResponse(String.Format("https://live.elnono.com/api_oauth/usersettings.php?oauth_token={0}", AccessTokenJson.access_token), "", "POST");
+                    json = Utils.GenerateHttpWebRequestResponse(String.Format(ApiUrl + "usersettings.php?oauth_token={0}", AccessTokenJson.access_token), "", "POST");
                     if (!string.IsNullOrEmpty(json))
                     {
                         result = Utils.FromJson<UserSettingsJson>(json);
@@ -232,7 +232,7 @@ namespace elnono
                 }
                 if (!result.success)
                 {
-                    string json = (AccessTokenJson == null || String.IsNullOrEmpty(AccessTokenJson.access_token)) ? null : Utils.GenerateHttpWebRequestResponse(String.Format("https://live.elnono.com/api_oauth/getpublishurl.php?oauth_token={0}", AccessTokenJson.access_token), "", "GET");
+                    string json = (AccessTokenJson == null || String.IsNullOrEmpty(AccessTokenJson.access_token)) ? null : Utils.GenerateHttpWebRequestResponse(String.Format(ApiUrl + "getpublishurl.php?oauth_token={0}", AccessTokenJson.access_token), "", "GET");
                     if (!string.IsNullOrEmpty(json))
                     {
                         result = Utils.FromJson<RtmpJson>(json);
@@ -242,7 +242,7 @@ namespace elnono
                     {
                         if (GetNewToken(result))
                         {
-                            json = Utils.GenerateHttpWebRequestResponse(String.Format("https://live.elnono.com/api_oauth/getpublishurl.php?oauth_token={0}", AccessTokenJson.access_token), "", "GET");
+                            json = Utils.GenerateHttpWebRequestResponse(String.Format(ApiUrl + "getpublishurl.php?oauth_token={0}", AccessTokenJson.access_token), "", "GET");
                             if (!string.IsNullOrEmpty(json))
                             {
                                 result = Utils.FromJson<RtmpJson>(json);
@@ -301,7 +301,7 @@ namespace elnono
             string json = null;
             try
             {
-                json = Utils.GenerateHttpWebRequestResponse(String.Format("https://live.elnono.com/api_oauth/token.php?client_id={0}&client_secret={1}&scope={2}&{3}&{4}", ClientId, ClientSecret, "channel_read", "username=" + UrlEncode(username), "password=" + UrlEncode(password)), "", "GET");
+                json = Utils.GenerateHttpWebRequestResponse(String.Format(ApiUrl + "token.php?client_id={0}&client_secret={1}&scope={2}&{3}&{4}", ClientId, ClientSecret, "channel_read", "username=" + UrlEncode(username), "password=" + UrlEncode(password)), "", "GET");
 
                 if (!String.IsNullOrEmpty(json))
                 {
@@ -321,6 +321,20 @@ namespace elnono
         #region Private Members
         internal const char Xep = '@';
         private const string ValidRtmpUrlPattern = @"^(rtmp[ts]?)://[-A-Z0-9+&@#/%?=~_|$!:,.;]*[A-Z0-9+&@#/%=~_|$]";
+
+        public string apiUrl = null;
+        public string ApiUrl
+        {
+            get
+            {
+                if (apiUrl == null)
+                {
+                    var url = GetXmlConfig("config/apiUrl");
+                    apiUrl = Utils.GetNodeValueDef(url, @"https://live.elnono.com/api_oauth/");
+                }
+                return apiUrl;
+            }
+        }
 
         public string testBandwidthUrl = null;
         public string TestBandwidthUrl
