@@ -366,7 +366,6 @@ namespace elnono
 			else
 				brush = Brushes.Black;
 			e.Graphics.DrawString(text, cbo.Font, brush, e.Bounds.X, e.Bounds.Y);
-			e.Graphics.Dispose();
 		}
 
 		void OnTestBandwidthFailure(TestBandwidthEventArgs e)
