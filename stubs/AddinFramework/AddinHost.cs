@@ -26,7 +26,7 @@ namespace SplitMediaLabs.Xsplit.AddinFramework
             SelectedResolutions = new ResolutionList
             {
                 new Resolution(1280, 720), new Resolution(320, 240), new Resolution(640, 360), new Resolution(640, 480),
-                new Resolution(854, 480), new Resolution(960, 540), new Resolution(960, 720), new Resolution(1280, 720),
+                new Resolution(800, 600), new Resolution(960, 540), new Resolution(960, 720), new Resolution(1280, 720),
                 new Resolution(1920, 1080)
             };
         }

@@ -1,6 +1,7 @@
 // Stand-in for the host application's add-in framework: the base forms of an add-in's channel dialogs.
 using System;
 using System.Collections.Generic;
+using System.Drawing;
 using System.IO;
 using System.Windows.Forms;
 using SplitMediaLabs.StreamingSdk;
@@ -80,9 +81,20 @@ namespace SplitMediaLabs.Xsplit.AddinFramework
                 LocalizeControl(child);
         }
 
-        /// <summary>The host's colours; this host keeps the add-in's own.</summary>
+        /// <summary>The host's theme: input boxes keep dark text on their light background.</summary>
         public void ApplyTheme()
         {
+            ApplyTheme(this);
+        }
+
+        private static void ApplyTheme(Control control)
+        {
+            foreach (Control child in control.Controls)
+            {
+                if (child is TextBoxBase || child is UpDownBase || child is ComboBox)
+                    child.ForeColor = SystemColors.WindowText;
+                ApplyTheme(child);
+            }
         }
 
         /// <summary>Called by the host when it fixes the channel's settings.</summary>
