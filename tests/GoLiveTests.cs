@@ -10,13 +10,10 @@ namespace elnono.Tests
     {
         const string PublishAddress = "rtmp://127.0.0.1/live/1001?key=";
 
-        static Channel SignedIn(AddinHost host, string username, string password)
+        static Channel SignedInChannel(AddinHost host, string username, string password)
         {
-            using (AutoSetup wizard = Wizards.Show(host))
-            {
-                Assert.Null(Wizards.SignIn(wizard, username, password));
+            using (AutoSetup wizard = Wizards.SignedIn(host, username, password))
                 return wizard.Channel;
-            }
         }
 
         [Fact]
@@ -24,9 +21,8 @@ namespace elnono.Tests
         {
             AddinHost host = Wizards.NewHost();
             Channel channel;
-            using (AutoSetup wizard = Wizards.Show(host))
+            using (AutoSetup wizard = Wizards.SignedIn(host))
             {
-                Wizards.SignIn(wizard, "alice", "wonderland1");
                 channel = wizard.Channel;
                 var args = new StartStreamArgs(channel, false);
                 Assert.True(wizard._oAuth.GetRtmp(args));
@@ -56,7 +52,7 @@ namespace elnono.Tests
             {
                 api.TokenLifetime = TimeSpan.FromSeconds(1);
                 AddinHost host = Wizards.NewHost(api);
-                Channel channel = SignedIn(host, "alice", "wonderland1");
+                Channel channel = SignedInChannel(host, "alice", "wonderland1");
                 Thread.Sleep(1500);
                 api.TokenLifetime = TimeSpan.FromHours(1);
 
@@ -96,8 +92,8 @@ namespace elnono.Tests
         public void TheBandwidthTestAddressIsTheAccountsElseTheDefaultWithTheStreamName()
         {
             AddinHost host = Wizards.NewHost();
-            Channel bob = SignedIn(host, "bob", "builder2");
-            Channel alice = SignedIn(host, "alice", "wonderland1");
+            Channel bob = SignedInChannel(host, "bob", "builder2");
+            Channel alice = SignedInChannel(host, "alice", "wonderland1");
             using (AutoSetup live = Wizards.Create(host, bob))
             {
                 var args = new StartStreamArgs(bob, true);

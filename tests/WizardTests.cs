@@ -9,13 +9,6 @@ namespace elnono.Tests
 {
     public class WizardTests
     {
-        static AutoSetup SignedIn(AddinHost host = null)
-        {
-            AutoSetup wizard = Wizards.Show(host ?? Wizards.NewHost());
-            Assert.Null(Wizards.SignIn(wizard, "alice", "wonderland1"));
-            return wizard;
-        }
-
         static string Next(AutoSetup wizard, decimal dataRate)
         {
             Wizards.Find<NumericUpDown>(wizard, "numDataRate").Value = dataRate;
@@ -30,7 +23,7 @@ namespace elnono.Tests
         [Fact]
         public void TheDataRateBecomesTheChannelsMaxBitrate()
         {
-            using (AutoSetup wizard = SignedIn())
+            using (AutoSetup wizard = Wizards.SignedIn(Wizards.NewHost()))
             {
                 Assert.Null(Next(wizard, 1500));
                 Assert.Equal("1500k", wizard.Channel.MaxBitrate);
@@ -41,7 +34,7 @@ namespace elnono.Tests
         [Fact]
         public void TheBandwidthTestSetsTheRateAndTheResolutionListPreselectsTheLargestFitting43Size()
         {
-            using (AutoSetup wizard = SignedIn())
+            using (AutoSetup wizard = Wizards.SignedIn(Wizards.NewHost()))
             {
                 var rate = Wizards.Find<NumericUpDown>(wizard, "numDataRate");
                 var result = Wizards.Find<Label>(wizard, "lblBwTestResult");
@@ -72,7 +65,7 @@ namespace elnono.Tests
         public void FinishKeepsTheChannelBackWalksBackAndCancelOrTheCloseBoxCancel()
         {
             // A closed wizard is disposed with it.
-            AutoSetup wizard = SignedIn();
+            AutoSetup wizard = Wizards.SignedIn(Wizards.NewHost());
             Next(wizard, 1500);
             Wizards.Click(wizard, "btnNext");
             Wizards.Click(wizard, "btnBack");
@@ -149,7 +142,7 @@ namespace elnono.Tests
         public void ALowRateIsRefusedAFailedTestIsShownAndASkippedTestAsks()
         {
             using (var api = Wizards.StartApi())
-            using (AutoSetup wizard = SignedIn(Wizards.NewHost(api)))
+            using (AutoSetup wizard = Wizards.SignedIn(Wizards.NewHost(api)))
             {
                 Assert.Equal(wizard.GetLocalizedText("msgMaxBitrateIsTooLow"), Next(wizard, 150));
                 Assert.False(Shown(wizard, "cboResolution"));

@@ -78,6 +78,14 @@ namespace elnono.Tests
             return Messages.Count > 0 ? Messages[Messages.Count - 1] : null;
         }
 
+        /// <summary>A shown wizard past its sign-in page.</summary>
+        public static AutoSetup SignedIn(AddinHost host, string username = "alice", string password = "wonderland1")
+        {
+            AutoSetup wizard = Show(host);
+            Assert.Null(SignIn(wizard, username, password));
+            return wizard;
+        }
+
         /// <summary>Next on the sign-in page.</summary>
         public static string SignIn(Control wizard, string username, string password)
         {
