@@ -880,6 +880,8 @@ namespace elnono
 		public bool SaveTokenCredentials(AccessTokenJson json)
 		{
 			oauth.AccessTokenJson = json;
+			// The new account replaces any stored one of the same user, so loading finds the last attempt.
+			this.ServiceProfiles.RemoveAll(profile => string.Equals(profile.GetStringProperty(AccessTokenJson.UsernameName), json.username));
 			this.ServiceProfiles.Add(oauth.CreateNewAccount());
 
 			base.Host.StoreShareServiceData(this.ServiceId + oauth.Username, this.ServiceProfiles.Serialize());

@@ -21,8 +21,10 @@ namespace elnono.Tests
         {
             AddinHost host = Wizards.NewHost();
             Channel channel;
-            using (AutoSetup wizard = Wizards.SignedIn(host))
+            using (AutoSetup wizard = Wizards.Show(host))
             {
+                Wizards.SignIn(wizard, "alice", "wonderland2"); // the stored token is the later try's
+                Assert.Null(Wizards.SignIn(wizard, "alice", "wonderland1"));
                 channel = wizard.Channel;
                 var args = new StartStreamArgs(channel, false);
                 Assert.True(wizard._oAuth.GetRtmp(args));
