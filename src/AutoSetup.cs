@@ -335,10 +335,8 @@ namespace elnono
 				ResolutionList excludedResolutions = new ResolutionList();
 				excludedResolutions.FromXml(xmldoc.DocumentElement.InnerXml);
 
-				// If there was nothing to filter, the excluded list itself becomes the result.
-				if (_resolutions == null || _resolutions.Count == 0)
-					_resolutions = excludedResolutions;
-				else
+				// With nothing to filter, the list is left as it is.
+				if (_resolutions != null)
 				{
 					for (int i = 0; i < excludedResolutions.Count; i++)
 					{
