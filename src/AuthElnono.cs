@@ -292,7 +292,7 @@ namespace elnono
             {
                 streamArgs.Exception = e;
             }
-            success = !String.IsNullOrEmpty(Channel.RtmpUrl) && !String.IsNullOrEmpty(Channel.StreamName);
+            success = streamArgs.Exception == null && !String.IsNullOrEmpty(Channel.RtmpUrl) && !String.IsNullOrEmpty(Channel.StreamName);
             return isRtmpValid = success;
         }
         public AccessTokenJson GetNewToken(string username, string password)
