@@ -31,7 +31,7 @@ namespace elnono
         private string _apiDomain;
         private ChannelProps mParent;
         private bool isRtmpValid = false;
-        private IChannelDialog mParent2;
+        private IChannelDialog mChannelDialog;
         internal Channel ChannelDefaults;
 
         #endregion
@@ -41,19 +41,19 @@ namespace elnono
         {
             AccessTokenJson = new AccessTokenJson();
             mParent = parent;
-            mParent2 = (IChannelDialog)parent;
+            mChannelDialog = (IChannelDialog)parent;
         }
 
         ~AuthElnono()
         {
             mParent = null;
-            mParent2 = null;
+            mChannelDialog = null;
         }
 
         public void Dispose()
         {
             mParent = null;
-            mParent2 = null;
+            mChannelDialog = null;
         }
         #endregion
 
@@ -121,7 +121,7 @@ namespace elnono
                 result = GetNewToken(Username, Password);
             }
             result.username = Username;
-            return mParent2.SaveTokenCredentials(result);
+            return mChannelDialog.SaveTokenCredentials(result);
         }
 
         public UserSettingsJson GetUserSettings()
@@ -212,7 +212,7 @@ namespace elnono
             bool success = true;
             if (AccessTokenJson == null || string.IsNullOrEmpty(AccessTokenJson.access_token))
             {
-                mParent2.LoadTokenCredentials();
+                mChannelDialog.LoadTokenCredentials();
             }
             try
             {
@@ -250,7 +250,7 @@ namespace elnono
                         }
                         else
                         {
-                            mParent2.LoadTokenCredentials();
+                            mChannelDialog.LoadTokenCredentials();
                             result = new RtmpJson()
                             {
                                 success = AccessTokenJson.success,
