@@ -177,24 +177,20 @@ namespace elnono
 
         public string PasswordDecription(string Data)
         {
-            string str1 = "";
-            string str2 = "";
+            string password = "";
             while (Data.Length > 0)
             {
-                str1 =Convert.ToChar(Convert.ToUInt32(Data.Substring(0, 2), 16)).ToString();
-                str2 = str2 + str1;
+                password = password + Convert.ToChar(Convert.ToUInt32(Data.Substring(0, 2), 16)).ToString();
                 Data = Data.Substring(2, Data.Length - 2);
             }
-            return str2;
+            return password;
         }
         public string PasswordEncription(string Data)
         {
             System.Text.StringBuilder stringBuilder  = new System.Text.StringBuilder();
-            String sChars = Data;
-            for (int i = 0; i < sChars.Length; i++)
+            for (int i = 0; i < Data.Length; i++)
             {
-                char c = sChars[i];
-                stringBuilder.Append(Convert.ToUInt32(c).ToString("X"));
+                stringBuilder.Append(Convert.ToUInt32(Data[i]).ToString("X"));
             }
             return stringBuilder.ToString();
         }
