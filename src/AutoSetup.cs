@@ -766,7 +766,7 @@ namespace elnono
 						{
 							UserSettingsJson settings = oauth.GetUserSettings();
 							if (settings.success && settings.max_bitrate > 0)
-								numDataRate.Maximum = Math.Min(numDataRate.Maximum, (decimal)settings.max_bitrate);
+								numDataRate.Maximum = Math.Min(numDataRate.Maximum, settings.max_bitrate);
 						}
 						catch (Exception ex)
 						{
